@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+public class AnalyticController : SingletonComponent<AnalyticController>
+{
+    public void GameStart(Status.Game GameType, bool challenge, bool won)
+    {
+        Dictionary<string, object> eventProperties = new Dictionary<string, object>();
+
+        string gameType = "";
+
+        if (GameType == Status.Game.Singleplayer)
+        {
+            if (challenge)
+            {
+                gameType = "Challenge";
+            }
+            else
+            {
+                gameType = "One Player";
+            }
+        }
+        else
+        {
+            gameType = "Two Player";
+        }
+        eventProperties.Add(gameType, won);
+    }
+}

@@ -1,0 +1,9 @@
+public enum ApiStatus
+{
+    True,
+    False,
+    StandBy,
+    Running,
+    BadRequest,
+    ConnectionError
+}

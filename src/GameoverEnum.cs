@@ -1,0 +1,8 @@
+public enum GameoverEnum
+{
+    Normal,
+    BestScore,
+    Money,
+    Score,
+    Claim
+}

@@ -1,0 +1,5 @@
+public enum PipeType
+{
+    Normal,
+    Gate
+}
