@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine.Analytics;
 
 public class AnalyticController : SingletonComponent<AnalyticController>
 {
@@ -24,5 +25,6 @@ public class AnalyticController : SingletonComponent<AnalyticController>
             gameType = "Two Player";
         }
         eventProperties.Add(gameType, won);
+        Analytics.CustomEvent("GameEnd", eventProperties);
     }
 }

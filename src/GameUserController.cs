@@ -115,6 +115,8 @@ public class GameUserController : SingletonComponent<GameUserController> {
         if(check) {
             TempUser = new User();
             TempUser.UserId = _current_user.UserId;
+            TempUser.WeeklyScore = _current_user.WeeklyScore;
+            TempUser.WeeklyMatch = _current_user.WeeklyMatch;
 
             if(GameUser.UserName != SingletonComponent<NewApiObjects>.Instance.Profile_UsernameInputField.text)
                 TempUser.UserName = SingletonComponent<NewApiObjects>.Instance.Profile_UsernameInputField.text;
@@ -151,6 +153,7 @@ public class GameUserController : SingletonComponent<GameUserController> {
         DataIO.AddStr("reg", "true");
         DataIO.AddStr("signed", "false");
         DataIO.AddInt(UserKeys.UserId, -1);
+        DataIO.DataSave();
 
         Signed = false;
         SingletonComponent<UIController>.Instance.Panel(SingletonComponent<Objects>.Instance.Main);

@@ -1,0 +1,130 @@
+// The engine host's part: settings from the environment, the scene, the frames, and one typed
+// command a line from standard input in place of taps, keys and ground contacts.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Configure(Environment.GetEnvironmentVariable("API_HOST"), Environment.GetEnvironmentVariable("IP_LOCATION"),
+            Environment.GetEnvironmentVariable("PLAYER_PREFS"));
+        Scene.Build();
+        Host.Step();
+        string line;
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null && Command(line))
+        {
+        }
+    }
+
+    public static void Configure(string apiHost, string ipLocation, string prefsFile)
+    {
+        if (!string.IsNullOrEmpty(apiHost))
+            ApiEndPoints.host = apiHost.EndsWith("/") ? apiHost : apiHost + "/";
+        if (!string.IsNullOrEmpty(ipLocation))
+            ApiEndPoints.IpLocation = ipLocation;
+        if (!string.IsNullOrEmpty(prefsFile))
+            PlayerPrefs.FilePath = prefsFile;
+    }
+
+    /// <summary>Runs one command; false when the program is to end.</summary>
+    public static bool Command(string line)
+    {
+        string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.Length > 1 ? words[1] : "", rest = words.Length > 2 ? words[2] : "";
+        switch (words.Length == 0 ? "" : words[0])
+        {
+            case "":
+                return true;
+            case "click":
+                Click(arg, rest);
+                break;
+            case "type":
+                FieldInfo field = typeof(NewApiObjects).GetField(arg) ?? typeof(NewApiObjects).GetField(arg + "InputField");
+                ((TMP_InputField)field.GetValue(NewApiObjects.Instance)).text = rest;
+                break;
+            case "press":
+                Input.PressKey(Enum.Parse<KeyCode>(arg));
+                break;
+            case "release":
+                Input.ReleaseKey(Enum.Parse<KeyCode>(arg));
+                break;
+            case "hit":
+                GameObject target = GameObject.Find(arg);
+                GameObject ground = Host.SceneObjects.FirstOrDefault(go => go.tag == "Ground" && go.activeInHierarchy);
+                if (target == null)
+                    Console.WriteLine("no active object " + arg);
+                else
+                    target.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
+                break;
+            case "item":
+                NewApiObjects.Instance.WeeklyLeaderboardContent.GetComponentsInChildren<WeeklyLeaderboardItem>()[int.Parse(arg) - 1].ShowInfo();
+                break;
+            case "wait":
+                Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                return !Host.QuitRequested;
+            case "show":
+                Show();
+                return true;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                return true;
+        }
+        Host.Step();
+        return !Host.QuitRequested;
+    }
+
+    // A button: UIController's public method, with its one argument where it takes one.
+    static void Click(string method, string arg)
+    {
+        MethodInfo m = typeof(UIController).GetMethod(method);
+        if (m == null)
+        {
+            Console.WriteLine("no button " + method);
+            return;
+        }
+        ParameterInfo[] parameters = m.GetParameters();
+        object[] args = parameters.Select(p => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, arg)
+            : Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        try
+        {
+            m.Invoke(UIController.Instance, args);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
+        }
+    }
+
+    static void Show()
+    {
+        foreach (string panel in Scene.Panels.Where(p => GameObject.Find(p) != null))
+            Console.WriteLine(panel + ": " + string.Join(", ", GameObject.Find(panel).GetComponentsInChildren<Transform>().Skip(1).Select(Describe)));
+        string[] managers = { "Managers", "Main Camera", "Sounds" };
+        var world = Scene.Root.GetComponentsInChildren<Transform>().Where(t => t.parent == Scene.Root.transform && !Scene.Panels.Contains(t.name) && !managers.Contains(t.name))
+            .Concat(Host.SceneObjects.Where(go => go.transform.parent == null && go != Scene.Root && go.activeInHierarchy).Select(go => go.transform));
+        Console.WriteLine("world: " + string.Join(", ", world.Select(Describe)));
+        foreach (GameObject go in Host.SceneObjects.Where(go => go.activeInHierarchy))
+        {
+            if (go.GetComponent<LeftPlayer>() is LeftPlayer left)
+                Console.WriteLine(go.name + ": Press " + left.Press + ", body velocity " + left.BodyRb?.velocity);
+            if (go.GetComponent<RightPlayer>() is RightPlayer right)
+                Console.WriteLine(go.name + ": Press " + right.Press + ", body velocity " + right.BodyRb?.velocity);
+        }
+        Camera camera = Camera.main;
+        Console.WriteLine("camera: position " + camera.transform.position + ", field of view " + camera.fieldOfView.ToString("0.#", CultureInfo.InvariantCulture)
+            + ", background " + camera.backgroundColor + "; music " + (GameObject.Find("Sounds").GetComponent<AudioSource>().isPlaying ? "playing" : "stopped"));
+    }
+
+    static string Describe(Transform t)
+    {
+        var text = t.GetComponent<TextMeshProUGUI>();
+        return t.name + (text != null && text.text != "" ? "=\"" + text.text + "\"" : "");
+    }
+}
