@@ -36,16 +36,17 @@ public static class Program
     {
         string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string arg = words.Length > 1 ? words[1] : "", rest = words.Length > 2 ? words[2] : "";
+        Action inputEvent = null;
         switch (words.Length == 0 ? "" : words[0])
         {
             case "":
                 return true;
             case "click":
-                Click(arg, rest);
+                inputEvent = () => Click(arg, rest);
                 break;
             case "type":
                 FieldInfo field = typeof(NewApiObjects).GetField(arg) ?? typeof(NewApiObjects).GetField(arg + "InputField");
-                ((TMP_InputField)field.GetValue(NewApiObjects.Instance)).text = rest;
+                inputEvent = () => ((TMP_InputField)field.GetValue(NewApiObjects.Instance)).text = rest;
                 break;
             case "press":
                 Input.PressKey(Enum.Parse<KeyCode>(arg));
@@ -54,15 +55,10 @@ public static class Program
                 Input.ReleaseKey(Enum.Parse<KeyCode>(arg));
                 break;
             case "hit":
-                GameObject target = GameObject.Find(arg);
-                GameObject ground = Host.SceneObjects.FirstOrDefault(go => go.tag == "Ground" && go.activeInHierarchy);
-                if (target == null)
-                    Console.WriteLine("no active object " + arg);
-                else
-                    target.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
+                inputEvent = () => Hit(arg);
                 break;
             case "item":
-                NewApiObjects.Instance.WeeklyLeaderboardContent.GetComponentsInChildren<WeeklyLeaderboardItem>()[int.Parse(arg) - 1].ShowInfo();
+                inputEvent = () => NewApiObjects.Instance.WeeklyLeaderboardContent.GetComponentsInChildren<WeeklyLeaderboardItem>()[int.Parse(arg) - 1].ShowInfo();
                 break;
             case "wait":
                 Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -76,8 +72,19 @@ public static class Program
                 Console.WriteLine("unknown command: " + words[0]);
                 return true;
         }
-        Host.Step();
+        Host.Step(inputEvent);
         return !Host.QuitRequested;
+    }
+
+    // The object touches the ground (the first active object tagged "Ground").
+    static void Hit(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        GameObject ground = Host.SceneObjects.FirstOrDefault(go => go.tag == "Ground" && go.activeInHierarchy);
+        if (target == null)
+            Console.WriteLine("no active object " + name);
+        else
+            target.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
     }
 
     // A button: UIController's public method, with its one argument where it takes one.
@@ -98,7 +105,7 @@ public static class Program
         }
         catch (TargetInvocationException e)
         {
-            Debug.LogException(e.InnerException);
+            throw e.InnerException;
         }
     }
 
@@ -122,9 +129,15 @@ public static class Program
             + ", background " + camera.backgroundColor + "; music " + (GameObject.Find("Sounds").GetComponent<AudioSource>().isPlaying ? "playing" : "stopped"));
     }
 
+    // Its name, with what it shows: text (and its colour where it is not white), input, image, a disabled button.
     static string Describe(Transform t)
     {
         var text = t.GetComponent<TextMeshProUGUI>();
-        return t.name + (text != null && text.text != "" ? "=\"" + text.text + "\"" : "");
+        var input = t.GetComponent<TMP_InputField>();
+        var image = t.GetComponent<UnityEngine.UI.Image>();
+        var button = t.GetComponent<UnityEngine.UI.Button>();
+        return t.name + (text != null && text.text != "" ? "=\"" + text.text + "\"" : "") + (input != null && input.text != "" ? "=[" + input.text + "]" : "")
+            + (text != null && text.color.ToString() != Color.white.ToString() ? " " + text.color : "")
+            + (image?.sprite != null ? " [" + image.sprite.name + "]" : "") + (button != null && !button.enabled ? " (disabled)" : "");
     }
 }

@@ -42,7 +42,9 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
+#pragma warning disable CS0067 // the game attaches it; nobody leaves the application here
         public event EventHandler<EventArgs> OnAdLeavingApplication;
+#pragma warning restore CS0067
 
         protected void Load(string id)
         {
@@ -91,7 +93,8 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd : AdBase
     {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
+        internal static void Reset() => Instance = new RewardBasedVideoAd();
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
 

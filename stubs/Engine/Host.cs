@@ -57,8 +57,9 @@ namespace UnityEngine
                 Step();
         }
 
-        /// <summary>One frame: Start, FixedUpdate, Update, coroutines, tweens, then the destroyed objects go.</summary>
-        public static void Step()
+        /// <summary>One frame: Start, FixedUpdate, Update (with the host's input event, a tap or a contact,
+        /// where it gives one), coroutines, tweens, then the destroyed objects go.</summary>
+        public static void Step(Action inputEvent = null)
         {
             Time.Advance(FrameTime);
             Input.BeginFrame();
@@ -79,6 +80,8 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (b.started && Live(b))
                     Invoke(b, "Update", new object[0]);
+            if (inputEvent != null)
+                Guard(inputEvent);
             foreach (MonoBehaviour b in behaviours.ToArray())
                 foreach (Coroutine c in b.coroutines.ToArray())
                     if (c.Ready && b.gameObject.activeInHierarchy)
@@ -102,6 +105,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             later.Clear();
             DG.Tweening.DOTween.KillAll();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
             Time.Reset();
             Input.EndFrame();
             QuitRequested = false;
@@ -269,7 +273,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = t.Assembly == typeof(Host).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField));
-                    if (serialized && !f.IsNotSerialized && !f.IsInitOnly)
+                    if (serialized && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                         f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             if (from is Behaviour b)
