@@ -43,6 +43,13 @@ public abstract class GameTest : IDisposable
         return host;
     }
 
+    protected void StopServer()
+    {
+        server.StopAsync().Wait();
+        server = null;
+        host = Offline;
+    }
+
     /// <summary>Starts the program anew; the saved preferences stay.</summary>
     protected void Start(float seconds = 1)
     {

@@ -201,4 +201,19 @@ public class OnlineTests : GameTest
             Assert.Equal(round == 3, Printed().Contains("Ads: interstitial shown: SERVER_ANDROID_INTERSTITIAL_1"));
         }
     }
+
+    [Fact]
+    public void SignedInStartWithTheServerDown_ShowsTheConnectionErrorPage()
+    {
+        Start();
+        Register("fay");
+        StopServer();
+        Start();
+        Assert.True(Active("ConnectionError"));
+        Assert.False(Controller.Instance.ChallengeModeIsReadyToPlay);
+        Do("click ConnectionError_Main");
+        Assert.True(Active("Main"));
+        Do("click ConnectionError_Quit");
+        Assert.True(Host.QuitRequested);
+    }
 }
