@@ -183,11 +183,14 @@ public class OnlineTests : GameTest
         Assert.Contains("Analytics event GameEnd: Challenge=True", Printed());
         Do("click GameEnd_PlayRewarded", "wait 0.1");
         Assert.Equal("Your Score: 10", Text(Field<GameObject>("GameEnd_Score")));
-        Do("click GameEnd_OpenLeaderBoard", "wait 0.1");
-        Assert.Equal(10, ApiCall.Instance.LiderBoardItems.Single().WeeklyScore);
-        Do("click WeeklyLeader_Exit", "click Settings_Back", "click Main_Challenge", "wait 1.1");
+        Do("click GameEnd_Rematch", "wait 1.1");
         Assert.True(Active("BlueButtonArrow"));
         Assert.True(Controller.Instance.ChallengeMode);
+        PlayToFive("RightHead");
+        Do("wait 6");
+        Assert.Equal("You LOST!", Text(Field<GameObject>("GameEnd_Status")));
+        Do("click GameEnd_OpenLeaderBoard", "wait 0.1");
+        Assert.Equal(5, ApiCall.Instance.LiderBoardItems.Single().WeeklyScore);
     }
 
     [Fact]
