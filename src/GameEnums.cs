@@ -37,8 +37,6 @@ public enum WindDirection
 
 public enum TutorialStatus
 {
-    NotShown,
-    Shown
 }
 
 public enum DataType
