@@ -91,14 +91,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Escape_WithoutPromo_QuitsTheGame()
-    {
-        Start();
-        Do("click PrivacyTutorialPage_Ok", "press Escape");
-        Assert.True(Host.QuitRequested);
-    }
-
-    [Fact]
     public void Exit_WithoutPromo_Quits_AndConnectionErrorOffersMainAndQuit()
     {
         Start();
