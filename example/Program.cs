@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using TMPro;
 using UnityEngine;
 
@@ -105,7 +106,7 @@ public static class Program
         }
         catch (TargetInvocationException e)
         {
-            throw e.InnerException;
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
     }
 

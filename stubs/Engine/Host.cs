@@ -107,7 +107,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.KillAll();
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
             Time.Reset();
-            Input.EndFrame();
+            Input.Reset();
             QuitRequested = false;
         }
 
@@ -345,6 +345,13 @@ namespace UnityEngine
         {
             down.Clear();
             up.Clear();
+        }
+
+        internal static void Reset()
+        {
+            pressed.Clear();
+            released.Clear();
+            EndFrame();
         }
     }
 
