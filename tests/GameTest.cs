@@ -68,12 +68,18 @@ public abstract class GameTest : IDisposable
             Program.Command(command);
     }
 
+    /// <summary>That many rounds, each ended by the head touching the ground, and the wait for the next.</summary>
+    protected void Rounds(string head, int count)
+    {
+        for (int i = 0; i < count; i++)
+            Do("hit " + head, "wait 7");
+    }
+
     /// <summary>A one-player or challenge game from its start to five points for the player whose head is hit.</summary>
     protected void PlayToFive(string head)
     {
         Do("click Game_RightButtonPress", "wait 7");
-        for (int i = 0; i < 5; i++)
-            Do("hit " + head, "wait 7");
+        Rounds(head, 5);
         Do("wait 6");
     }
 

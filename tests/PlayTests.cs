@@ -34,8 +34,7 @@ public class PlayTests : GameTest
         Assert.True(Active("BlueScores"));
         Assert.True(Active("HeadStar(Clone)"));
         Do("wait 7");
-        for (int i = 0; i < 4; i++)
-            Do("hit LeftHead", "wait 7");
+        Rounds("LeftHead", 4);
         Assert.True(Active("RightStarFive"));
         Assert.True(Active("BlueWins"));
         Assert.True(Active("Rematch"));
@@ -63,8 +62,7 @@ public class PlayTests : GameTest
         Do("click Game_LeftButtonPress", "wait 1");
         Assert.True(Active("RedArrowOkey"));
         Do("wait 5");
-        for (int i = 0; i < 5; i++)
-            Do("hit RightHead", "wait 7");
+        Rounds("RightHead", 5);
         Assert.True(Active("LeftStarFive"));
         Assert.True(Active("RedWins"));
         Assert.False(Active("BlueWins"));
@@ -91,8 +89,7 @@ public class PlayTests : GameTest
         Start();
         Do("click Main_Settings", "click Settings_Options", "click Options_Endless", "click Main_OnePlayer");
         Do("click Game_RightButtonPress", "wait 7");
-        for (int i = 0; i < 6; i++)
-            Do("hit LeftHead", "wait 7");
+        Rounds("LeftHead", 6);
         Assert.Equal("6", Text(Field<GameObject>("BlueScore")));
         Assert.True(Active("BlueScore"));
         Assert.False(Active("RightStarOne"));
