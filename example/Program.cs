@@ -130,14 +130,17 @@ public static class Program
             + ", background " + camera.backgroundColor + "; music " + (GameObject.Find("Sounds").GetComponent<AudioSource>().isPlaying ? "playing" : "stopped"));
     }
 
-    // Its name, with what it shows: text (and its colour where it is not white), input, image, a disabled button.
+    // Its name, its angle where it is turned and its x where it is not at 0, with what it shows: text (and its colour
+    // where it is not white), input, image, a disabled button.
     static string Describe(Transform t)
     {
         var text = t.GetComponent<TextMeshProUGUI>();
         var input = t.GetComponent<TMP_InputField>();
         var image = t.GetComponent<UnityEngine.UI.Image>();
         var button = t.GetComponent<UnityEngine.UI.Button>();
-        return t.name + (text != null && text.text != "" ? "=\"" + text.text + "\"" : "") + (input != null && input.text != "" ? "=[" + input.text + "]" : "")
+        float angle = t.rotation.eulerAngles.z, x = t.position.x;
+        return t.name + (angle != 0 ? " angle " + angle.ToString("0.#", CultureInfo.InvariantCulture) : "")
+            + (x != 0 ? " x " + x.ToString("0.##", CultureInfo.InvariantCulture) : "") + (text != null && text.text != "" ? "=\"" + text.text + "\"" : "") + (input != null && input.text != "" ? "=[" + input.text + "]" : "")
             + (text != null && text.color.ToString() != Color.white.ToString() ? " " + text.color : "")
             + (image?.sprite != null ? " [" + image.sprite.name + "]" : "") + (button != null && !button.enabled ? " (disabled)" : "");
     }

@@ -64,7 +64,10 @@ public static class Scene
         foreach (string name in named.Keys.Where(n => n.Contains("StarEffect")))
             named[name].AddComponent<ScoreStarTween>();
         foreach (string name in new[] { "BlueScores", "RedScores", "BlackScores" })
+        {
+            named[name].transform.position = new Vector3(name == "BlueScores" ? 3 : -3, 0, 0); // on its player's side, before it slides in
             named[name].AddComponent<ScoreTextTween>().fromPos = named[name];
+        }
         named["HeadStar"].SetActive(false);
         named["HeadStar"].AddComponent<StarScript>();
         var item = named["WeeklyLeaderboardItem"].AddComponent<WeeklyLeaderboardItem>();

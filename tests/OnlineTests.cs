@@ -86,7 +86,9 @@ public class OnlineTests : GameTest
         Register("ann");
         Do("click Settings_LogInOut", "click Main_Settings", "click Settings_LogInOut");
         Assert.True(Active("FirstRegOrLoginPage"));
-        Do("click FirstRegOrLoginPage_Login", "type Login_UsernameInputField ann", "type Login_PasswordInputField wrong", "click Login_Login", "wait 0.1");
+        Do("click FirstRegOrLoginPage_Login", "type Login_UsernameInputField ann", "click Login_Login", "wait 0.1");
+        Assert.True(Active("Login_PasswordError"));
+        Do("type Login_PasswordInputField wrong", "click Login_Login", "wait 0.1");
         Assert.True(Active("Login"));
         Assert.True(Active("Login_UsernameError"));
         Assert.True(Active("Login_PasswordError"));

@@ -180,9 +180,11 @@ public class PlayTests : GameTest
         Assert.True((Camera.main.transform.position - new Vector3(arm.x, arm.y, -12)).magnitude < 0.1f, Camera.main.transform.position + " " + arm);
         Do("hit LeftHead");
         GameObject star = GameObject.Find("HeadStar(Clone)");
-        Transform scoreStar = Field<GameObject[]>("BlueStarEffects")[0].transform;
+        Transform scoreStar = Field<GameObject[]>("BlueStarEffects")[0].transform, scoreText = Field<GameObject>("BlueScores").transform;
+        float scoreTextX = scoreText.position.x;
         Do("wait 0.5");
         Assert.True(scoreStar.rotation.eulerAngles.z > 1);
+        Assert.True(scoreText.position.x < scoreTextX);
         Assert.True(Camera.main.fieldOfView < 95);
         Assert.True(star != null);
         Do("wait 2.8");

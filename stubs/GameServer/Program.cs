@@ -94,8 +94,7 @@ public static class ServerApp
         app.MapPost("/Api/OAuth", async (HttpRequest req) =>
         {
             var f = await Form(req);
-            if (f == null || f["grant_type"] != "password" ||
-                string.IsNullOrEmpty(f["username"]) || string.IsNullOrEmpty(f["password"]))
+            if (f == null || f["grant_type"] != "password")
                 return Results.BadRequest();
             lock (gate)
             {
