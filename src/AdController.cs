@@ -73,16 +73,16 @@ public class AdController : SingletonComponent<AdController>
             else
             {
                 _mainAdmobInterstitialId = admobAndroidInterstitialID[SingletonComponent<ApiCall>.Instance.JData.AndroidOfflineAdCountry];
-                _mainAdmobRewardedId = admobAndoridRewardedID[SingletonComponent<ApiCall>.Instance.JData.IOSOfflineAdCountry];
+                _mainAdmobRewardedId = admobAndoridRewardedID[SingletonComponent<ApiCall>.Instance.JData.AndroidOfflineAdCountry];
             }
 
             if (SingletonComponent<AdShowController>.Instance.USA)
             {
-                UnityAds.SetGDPRConsentMetaData(false);
+                UnityAds.SetGDPRConsentMetaData(true);
             }
             else
             {
-                UnityAds.SetGDPRConsentMetaData(true);
+                UnityAds.SetGDPRConsentMetaData(false);
             }
 
             setupAdmobRewardedVideoAd();
@@ -114,12 +114,12 @@ public class AdController : SingletonComponent<AdController>
 
         admobInterstitialAd.LoadAd(request);
         admobInterstitialAd.OnAdLeavingApplication += admobInterstitialAd_OnAdLeavingApplication;
-        admobInterstitialAd.OnAdOpening += admobInterstitialAd_OnAdOpening;
+        admobInterstitialAd.OnAdClosed += admobInterstitialAd_OnAdClosed;
         admobInterstitialAd.OnAdFailedToLoad += admobInterstitialAd_OnAdFailedToLoad;
         admobInterstitialAd.OnAdLoaded += admobInterstitialAd_OnAdLoaded;
     }
 
-    void admobInterstitialAd_OnAdOpening(object sender, System.EventArgs e)
+    void admobInterstitialAd_OnAdClosed(object sender, System.EventArgs e)
     {
         _start(false);
     }
@@ -144,7 +144,7 @@ public class AdController : SingletonComponent<AdController>
 
     void setupAdmobRewardedVideoAd()
     {
-        MobileAds.Initialize(_mainAdmobRewardedId);
+        MobileAds.Initialize("ADMOB_APP_ID");
         admobRewardVideo = RewardBasedVideoAd.Instance;
         admobRewardVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
         admobRewardVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
@@ -182,7 +182,6 @@ public class AdController : SingletonComponent<AdController>
 
     public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)
     {
-        getAdmobRewardedVideoAd();
     }
 
     public void HandleRewardBasedVideoStarted(object sender, System.EventArgs args)
@@ -191,6 +190,7 @@ public class AdController : SingletonComponent<AdController>
 
     public void HandleRewardBasedVideoClosed(object sender, System.EventArgs args)
     {
+        getAdmobRewardedVideoAd();
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)

@@ -281,9 +281,9 @@ public class ApiCall : SingletonComponent<ApiCall>
     private IEnumerator getCountry(WWW www)
     {
         yield return www;
-        JsonData data = JsonMapper.ToObject(www.text);
         try
         {
+            JsonData data = JsonMapper.ToObject(www.text);
             if (www.error == null)
             {
                 DataIO.AddStr("country_status", "true");
@@ -353,6 +353,7 @@ public class ApiCall : SingletonComponent<ApiCall>
         else
         {
             SingletonComponent<UIController>.Instance.NewGameApiReady = false;
+            www.Dispose();
         }
         AdConfigStatus = ApiStatus.True;
     }
@@ -374,6 +375,7 @@ public class ApiCall : SingletonComponent<ApiCall>
             }
             else
             {
+                TokenStatus = ApiStatus.False;
                 SingletonComponent<UIController>.Instance.Login_LoginStatus(false);
                 SingletonComponent<UIController>.Instance.Panel(SingletonComponent<Objects>.Instance.Login);
             }

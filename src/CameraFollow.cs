@@ -27,8 +27,8 @@ public class CameraFollow : SingletonComponent<CameraFollow>
     // Use this for initialization
     void Start()
     {
-        blueColor = new Color(0, 219, 255, 255);
-        yellowColor = new Color(252, 199, 0, 255);
+        blueColor = new Color32(0, 219, 255, 255);
+        yellowColor = new Color32(252, 199, 0, 255);
         calculateSize();
         targetPos = transform.position;
         Time.timeScale = time;

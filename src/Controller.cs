@@ -305,7 +305,7 @@ public class Controller : SingletonComponent<Controller>
     public void StopTweens()
     {
         SingletonComponent<CameraFollow>.Instance.StopZoomTween();
-        StopTweens();
+        DOTween.KillAll();
         stopGame = true;
         if (CameraEffect != null)
             StopCoroutine(CameraEffect);
@@ -663,11 +663,11 @@ public class Controller : SingletonComponent<Controller>
 
         if (Options.IceLevel)
         {
-            mapNumber = Random.Range(0, SingletonComponent<Objects>.Instance.Maps.Length - 1 + SingletonComponent<Objects>.Instance.IceMaps.Length - 1);
+            mapNumber = Random.Range(0, SingletonComponent<Objects>.Instance.Maps.Length + SingletonComponent<Objects>.Instance.IceMaps.Length);
         }
         else
         {
-            mapNumber = Random.Range(0, SingletonComponent<Objects>.Instance.Maps.Length - 1);
+            mapNumber = Random.Range(0, SingletonComponent<Objects>.Instance.Maps.Length);
         }
 
         if (mapNumber > SingletonComponent<Objects>.Instance.Maps.Length - 1)
@@ -687,7 +687,7 @@ public class Controller : SingletonComponent<Controller>
 
     public void OpenWind()
     {
-        int windLevel = Random.Range(0, 4);
+        int windLevel = Random.Range(0, 5);
         int windDir = Random.Range(0, 2);
 
         // <
@@ -796,7 +796,7 @@ public class Controller : SingletonComponent<Controller>
         SingletonComponent<Objects>.Instance.GameEnd_Score.GetComponent<TextMeshProUGUI>().text = "Your Score: " + score.ToString();
         SingletonComponent<Objects>.Instance.GameEnd_BestScore.GetComponent<TextMeshProUGUI>().text = "Weekly Score: " + SingletonComponent<GameUserController>.Instance.WeeklyScore.ToString();
         SingletonComponent<Objects>.Instance.GameEnd_RewardedAdButton.SetActive(false);
-        updateScores();
+        SingletonComponent<GameUserController>.Instance.UpdateWeeklyScore();
     }
 
     public void SetTime(bool on)
@@ -1406,7 +1406,7 @@ public class Controller : SingletonComponent<Controller>
             SingletonComponent<Objects>.Instance.CameraFilter.GetComponent<SpriteRenderer>().color = clr;
             yield return new WaitForSeconds(0.003f);
         }
-        clr.a -= 0.00f;
+        clr.a = 0f;
         SingletonComponent<Objects>.Instance.CameraFilter.GetComponent<SpriteRenderer>().color = clr;
     }
 

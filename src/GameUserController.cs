@@ -112,7 +112,7 @@ public class GameUserController : SingletonComponent<GameUserController> {
             check = true;
         }
 
-        if(check) {
+        if(check && _email_test) {
             TempUser = new User();
             TempUser.UserId = _current_user.UserId;
             TempUser.WeeklyScore = _current_user.WeeklyScore;
@@ -137,6 +137,9 @@ public class GameUserController : SingletonComponent<GameUserController> {
                 TempUser.Country = DataIO.ReadDataStr("countryCode");
 
             SingletonComponent<ApiCall>.Instance.update(TempUser);
+        }
+        else if(!_email_test) {
+            SingletonComponent<UIController>.Instance.Profile_UpdateStatus(false, true, true, false);
         }
         else {
             SingletonComponent<UIController>.Instance.Panel(SingletonComponent<Objects>.Instance.Profile);

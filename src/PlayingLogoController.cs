@@ -38,7 +38,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
     }
 
     public void Resart() {
-        if(MainOn) {
+        if(MainOn && rightPlayer != null) {
             rightPlayer.StopBot();
             leftPlayer.StopBot();
 

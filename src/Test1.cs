@@ -35,6 +35,7 @@ public class Test1 : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.Y))
         {
+            StopCoroutine(cor);
             StartCoroutine(cor);
         }
         if (Input.GetKeyDown(KeyCode.X))

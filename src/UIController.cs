@@ -206,6 +206,7 @@ public class UIController : SingletonComponent<UIController>
                 {
                     Panel(SingletonComponent<Objects>.Instance.Main);
                 }
+                return;
 
             }
 

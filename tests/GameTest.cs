@@ -51,12 +51,12 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Starts the program anew; the saved preferences stay.</summary>
-    protected void Start(float seconds = 1)
+    protected void Start(float seconds = 1, string ipLocation = "json/")
     {
         Host.Reset();
         DataIO.DelAll();
         PlayerPrefs.Reload();
-        Program.Configure(host, host + "json/", prefs);
+        Program.Configure(host, host + ipLocation, prefs);
         Scene.Build();
         Host.Step();
         Host.Run(seconds);

@@ -34,9 +34,16 @@ public class OnlineTests : GameTest
         Assert.Equal("US", PlayerPrefs.GetString("countryCode"));
         Assert.True(AdShowController.Instance.USA);
         string printed = Printed();
-        Assert.Contains("Ads: GDPR consent False", printed);
-        Assert.Contains("Ads: initialized SERVER_ANDROID_REWARDED_1", printed);
+        Assert.Contains("Ads: GDPR consent True", printed);
         Assert.True(AdShowController.Instance.RewardedAdReady());
+    }
+
+    [Fact]
+    public void FirstStart_WithAnUnreadableCountryReply_SavesTheCountryAsUnknown()
+    {
+        Start(1, "Api/Date");
+        Assert.True(ApiCall.Instance.CountryReady);
+        Assert.Equal("false", PlayerPrefs.GetString("country_status"));
     }
 
     [Fact]
@@ -136,7 +143,10 @@ public class OnlineTests : GameTest
         Do("click Profile_Back", "click Settings_Profile");
         Assert.Equal("Weekly Score: 5", NewApiObjects.Instance.Profile_WeeklyScoreText.text);
         Assert.Equal("Weekly Match: 1", NewApiObjects.Instance.Profile_WeeklyMatchText.text);
-        Do("type Profile_UsernameInputField taken", "click Profile_Update", "wait 0.1");
+        Do("type Profile_EMailInputField notamail", "click Profile_Update", "wait 0.1");
+        Assert.True(Active("Profile_EMailError"));
+        Assert.Equal("dan@mail.example", GameUserController.Instance.Mail);
+        Do("type Profile_EMailInputField dan@mail.example", "type Profile_UsernameInputField taken", "click Profile_Update", "wait 0.1");
         Assert.True(Active("Profile_UsernameError"));
         Assert.Equal("daniel", GameUserController.Instance.UserName);
     }
@@ -184,6 +194,7 @@ public class OnlineTests : GameTest
         Assert.Equal("Weekly Score: 5", Text(Field<GameObject>("GameEnd_BestScore")));
         Assert.Contains("Analytics event GameEnd: Challenge=True", Printed());
         Do("click GameEnd_PlayRewarded", "wait 0.1");
+        Assert.Contains("Ads: rewarded video shown: SERVER_ANDROID_REWARDED_1", Printed());
         Assert.Equal("Your Score: 10", Text(Field<GameObject>("GameEnd_Score")));
         Do("click GameEnd_Rematch", "wait 1.1");
         Assert.True(Active("BlueButtonArrow"));
@@ -193,6 +204,7 @@ public class OnlineTests : GameTest
         Assert.Equal("You LOST!", Text(Field<GameObject>("GameEnd_Status")));
         Do("click GameEnd_OpenLeaderBoard", "wait 0.1");
         Assert.Equal(5, ApiCall.Instance.LiderBoardItems.Single().WeeklyScore);
+        Assert.Equal(2, ApiCall.Instance.LiderBoardItems.Single().WeeklyMatch);
     }
 
     [Fact]
@@ -203,7 +215,9 @@ public class OnlineTests : GameTest
         for (int round = 1; round <= 3; round++)
         {
             Do("hit RightHead", "wait 7");
-            Assert.Equal(round == 3, Printed().Contains("Ads: interstitial shown: SERVER_ANDROID_INTERSTITIAL_1"));
+            string printed = Printed();
+            Assert.Equal(round == 3, printed.Contains("Ads: interstitial shown: SERVER_ANDROID_INTERSTITIAL_1"));
+            Assert.DoesNotContain("destroyed while on screen", printed);
         }
     }
 

@@ -114,22 +114,27 @@ public class PlayTests : GameTest
     public void IceMaps_AreDrawnWithABlueCamera_OnlyWhenTheOptionIsOn()
     {
         Start();
-        bool ice = false;
-        for (int i = 0; i < 30 && !ice; i++)
+        Random.InitState(1);
+        var maps = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 60; i++)
         {
             Do("click Main_OnePlayer", "wait 0.1");
-            ice = Active("IceMap1(Clone)");
-            Assert.Equal(ice ? 219 : 199, Camera.main.backgroundColor.g);
+            string map = Host.SceneObjects.First(go => go.name.Contains("Map") && go.name.EndsWith("(Clone)")).name;
+            maps.Add(map);
+            Assert.Equal((map.StartsWith("Ice") ? 219 : 199) / 255f, Camera.main.backgroundColor.g, 3);
             Do("click Game_BackButton");
         }
-        Assert.True(ice);
+        Assert.Equal(6, maps.Count);
         Do("click Main_Settings", "click Settings_Options", "click Options_Icelevels");
-        for (int i = 0; i < 20; i++)
+        maps.Clear();
+        for (int i = 0; i < 30; i++)
         {
             Do("click Main_OnePlayer", "wait 0.1");
             Assert.DoesNotContain(Host.SceneObjects, go => go.name.StartsWith("IceMap"));
+            maps.Add(Host.SceneObjects.First(go => go.name.StartsWith("Map") && go.name.EndsWith("(Clone)")).name);
             Do("click Game_BackButton");
         }
+        Assert.Equal(3, maps.Count);
     }
 
     [Fact]

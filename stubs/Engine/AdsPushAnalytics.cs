@@ -36,6 +36,7 @@ namespace GoogleMobileAds.Api
     public abstract class AdBase
     {
         protected string unitId;
+        protected bool showing;
         bool loaded;
 
         public event EventHandler<EventArgs> OnAdLoaded;
@@ -70,11 +71,16 @@ namespace GoogleMobileAds.Api
                 return false;
             loaded = false;
             Debug.Log("Ads: " + kind + " shown: " + unitId);
+            showing = true;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             return true;
         }
 
-        protected void Close() => OnAdClosed?.Invoke(this, EventArgs.Empty);
+        protected void Close()
+        {
+            showing = false;
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public class InterstitialAd : AdBase
@@ -88,7 +94,12 @@ namespace GoogleMobileAds.Api
                 Close();
         }
 
-        public void Destroy() { }
+        // Destroying the ad that is on screen breaks it, as on a device.
+        public void Destroy()
+        {
+            if (showing)
+                Debug.Log("Ads: interstitial destroyed while on screen: " + unitId);
+        }
     }
 
     public class RewardBasedVideoAd : AdBase

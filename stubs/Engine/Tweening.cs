@@ -76,7 +76,7 @@ namespace DG.Tweening
             }
         }
 
-        internal static void KillAll() => tweens.Clear();
+        public static void KillAll() => tweens.Clear();
 
         internal static Tweener To(UnityEngine.Object target, float duration, Action<float> apply)
         {
