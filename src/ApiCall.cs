@@ -427,10 +427,8 @@ public class ApiCall : SingletonComponent<ApiCall>
         yield return www;
         if (www.error == null)
         {
-            bool[] states = new bool[2];
-            states = JsonMapper.ToObject<bool[]>(www.text);
-            bool s1 = states[0];
-            if (!s1)
+            bool[] states = JsonMapper.ToObject<bool[]>(www.text);
+            if (!states[0])
             {
                 SingletonComponent<UIController>.Instance.Profile_UpdateStatus(false, false, false, false);
                 UpdateStatus = ApiStatus.False;

@@ -57,23 +57,16 @@ public class DataIO
 
     public static void DataSave()
     {
-        int valuer;
-        string values;
-
         foreach (string key in DataInt.Keys)
         {
-            valuer = DataInt[key];
-
-            PlayerPrefs.SetInt(key, valuer);
+            PlayerPrefs.SetInt(key, DataInt[key]);
 
 
         }
 
         foreach (string key in DataStr.Keys)
         {
-            values = DataStr[key];
-
-            PlayerPrefs.SetString(key, values);
+            PlayerPrefs.SetString(key, DataStr[key]);
 
 
         }
@@ -84,15 +77,11 @@ public class DataIO
 
     public static int ReadDataInt(string key)
     {
-        int result = PlayerPrefs.GetInt(key);
-
-        return result;
+        return PlayerPrefs.GetInt(key);
     }
 
     public static string ReadDataStr(string key)
     {
-        string result = PlayerPrefs.GetString(key);
-
-        return result;
+        return PlayerPrefs.GetString(key);
     }
 }

@@ -57,10 +57,7 @@ public class GameUserController : SingletonComponent<GameUserController> {
     }
 
     public void SaveTempUser() {
-        User _new = new User();
-
-        _new = _temp_user;
-        _current_user = _new;
+        _current_user = _temp_user;
 
         UserIO.UserClassToDisc(_current_user);
     }

@@ -5,7 +5,7 @@ public class OptOutHandler : MonoBehaviour
 {
     private static void OnFailure(string reason)
     {
-        Debug.LogWarning(string.Format("Failed to get data privacy page URL: {0}", (object)reason));
+        Debug.LogWarning(string.Format("Failed to get data privacy page URL: {0}", reason));
     }
 
     private void OnURLReceived(string url)
@@ -15,6 +15,6 @@ public class OptOutHandler : MonoBehaviour
 
     public void OpenDataURL()
     {
-        DataPrivacy.FetchPrivacyUrl(new System.Action<string>(this.OnURLReceived), new System.Action<string>(OptOutHandler.OnFailure));
+        DataPrivacy.FetchPrivacyUrl(OnURLReceived, OnFailure);
     }
 }

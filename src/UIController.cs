@@ -1025,7 +1025,7 @@ public class UIController : SingletonComponent<UIController>
                 }
                 else
                 {
-                    GameObject Item = Instantiate(SingletonComponent<NewApiObjects>.Instance.WeeklyLeaderboardItem, SingletonComponent<NewApiObjects>.Instance.WeeklyLeaderboardContent.transform) as GameObject;
+                    GameObject Item = Instantiate(SingletonComponent<NewApiObjects>.Instance.WeeklyLeaderboardItem, SingletonComponent<NewApiObjects>.Instance.WeeklyLeaderboardContent.transform);
                     Item.GetComponent<WeeklyLeaderboardItem>().UserInfo = SingletonComponent<ApiCall>.Instance.LiderBoardItems[i];
                     Item.GetComponent<WeeklyLeaderboardItem>().InfoText.text = (i + 1).ToString() + "-" + SingletonComponent<ApiCall>.Instance.LiderBoardItems[i].UserName;
                     liderBoardItems.Add(Item);
@@ -1074,10 +1074,7 @@ public class UIController : SingletonComponent<UIController>
     {
         PlayTouch(Player.Null);
 
-        string url_ = "http://studio-site.example/Home/Privacy";
-
-
-        Application.OpenURL(url_);
+        Application.OpenURL("http://studio-site.example/Home/Privacy");
     }
     public void PrivacyTutorialPage_Ok()
     {
