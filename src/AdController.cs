@@ -15,7 +15,7 @@ public class AdController : SingletonComponent<AdController>
         "ADMOB_IOS_INTERSTITIAL_ID_2",
         "ADMOB_IOS_INTERSTITIAL_ID_3"};
 
-    string[] admobAndoridRewardedID = { "ADMOB_ANDROID_REWARDED_ID_1",
+    string[] admobAndroidRewardedID = { "ADMOB_ANDROID_REWARDED_ID_1",
         "ADMOB_ANDROID_REWARDED_ID_2",
         "ADMOB_ANDROID_REWARDED_ID_3"};
 
@@ -66,14 +66,14 @@ public class AdController : SingletonComponent<AdController>
                 else
                 {
                     _mainAdmobInterstitialId = admobAndroidInterstitialID[SingletonComponent<ApiCall>.Instance.JData.AndroidAdUnitNumber];
-                    _mainAdmobRewardedId = admobAndoridRewardedID[SingletonComponent<ApiCall>.Instance.JData.AndroidAdUnitNumber];
+                    _mainAdmobRewardedId = admobAndroidRewardedID[SingletonComponent<ApiCall>.Instance.JData.AndroidAdUnitNumber];
                 }
 
             }
             else
             {
                 _mainAdmobInterstitialId = admobAndroidInterstitialID[SingletonComponent<ApiCall>.Instance.JData.AndroidOfflineAdCountry];
-                _mainAdmobRewardedId = admobAndoridRewardedID[SingletonComponent<ApiCall>.Instance.JData.AndroidOfflineAdCountry];
+                _mainAdmobRewardedId = admobAndroidRewardedID[SingletonComponent<ApiCall>.Instance.JData.AndroidOfflineAdCountry];
             }
 
             if (SingletonComponent<AdShowController>.Instance.USA)

@@ -10,7 +10,7 @@ public class AdShowController : SingletonComponent<AdShowController>
         return SingletonComponent<AdController>.Instance.RewardedAdReady();
     }
 
-    public void ShowRewaredAd()
+    public void ShowRewardedAd()
     {
         SingletonComponent<AdController>.Instance.ShowRewardedAd();
     }

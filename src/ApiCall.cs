@@ -64,7 +64,7 @@ public class ApiCall : SingletonComponent<ApiCall>
 
     }
 
-    public void GetAdCongig()
+    public void GetAdConfig()
     {
         AdConfigStatus = ApiStatus.Running;
         WWW www = new WWW(ApiEndPoints.host + ApiEndPoints.AdConfig);
@@ -494,7 +494,7 @@ public class ApiCall : SingletonComponent<ApiCall>
             SingletonComponent<GameUserController>.Instance.GameUser = jsonUser;
             DataIO.AddStr("signed", "true");
             DataIO.DataSave();
-            SingletonComponent<UIController>.Instance.Loged();
+            SingletonComponent<UIController>.Instance.LoggedIn();
             print(www.text);
         }
         else

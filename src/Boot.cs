@@ -15,7 +15,7 @@ public class Boot : MonoBehaviour
             if (Logo)
             {
                 SingletonComponent<PlayingLogoController>.Instance.Busy = true;
-                SingletonComponent<PlayingLogoController>.Instance.Resart();
+                SingletonComponent<PlayingLogoController>.Instance.Restart();
             }
 
         }

@@ -351,7 +351,7 @@ public class Controller : SingletonComponent<Controller>
         }
     }
 
-    public void AllStartOff()
+    public void AllStarsOff()
     {
         for (int i = 0; i < SingletonComponent<Objects>.Instance.RedStarEffects.Length; i++)
         {
@@ -471,7 +471,7 @@ public class Controller : SingletonComponent<Controller>
                     SingletonComponent<Objects>.Instance.BlueStarEffects[4].SetActive(true);
                     break;
                 default:
-                    AllStartOff();
+                    AllStarsOff();
                     break;
             }
         }
@@ -510,7 +510,7 @@ public class Controller : SingletonComponent<Controller>
                         SingletonComponent<Objects>.Instance.BlackStarEffects[4].SetActive(true);
                         break;
                     default:
-                        AllStartOff();
+                        AllStarsOff();
                         break;
                 }
             }
@@ -539,7 +539,7 @@ public class Controller : SingletonComponent<Controller>
                         SingletonComponent<Objects>.Instance.RedStarEffects[4].SetActive(true);
                         break;
                     default:
-                        AllStartOff();
+                        AllStarsOff();
                         break;
                 }
             }
@@ -783,7 +783,7 @@ public class Controller : SingletonComponent<Controller>
         StopCoroutine(WindEnumerator);
     }
 
-    public void ShowIntertitialAd()
+    public void ShowInterstitialAd()
     {
         if (!SingletonComponent<AdShowController>.Instance.NoADS)
             SingletonComponent<AdShowController>.Instance.ShowInterstitial();
@@ -1130,7 +1130,7 @@ public class Controller : SingletonComponent<Controller>
             {
                 if (gameRoundCount % SingletonComponent<ApiCall>.Instance.JData.AndroidAdInGameTime == 0)
                 {
-                    ShowIntertitialAd();
+                    ShowInterstitialAd();
                 }
             }
             
@@ -1187,7 +1187,7 @@ public class Controller : SingletonComponent<Controller>
         {
             if (gameCount % SingletonComponent<ApiCall>.Instance.JData.AndroidAdAfterGameTime == 0)
             {
-                ShowIntertitialAd();
+                ShowInterstitialAd();
             }
         }
         if (game == Game.OnePlayer)

@@ -168,7 +168,7 @@ public class GameUserController : SingletonComponent<GameUserController> {
 
 
     IEnumerator _StartEnm() {
-        SingletonComponent<ApiCall>.Instance.GetAdCongig();
+        SingletonComponent<ApiCall>.Instance.GetAdConfig();
 
         while(SingletonComponent<ApiCall>.Instance.AdConfigStatus != ApiStatus.True)
             yield return null;

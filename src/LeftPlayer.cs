@@ -23,7 +23,7 @@ public class LeftPlayer : MonoBehaviour
         LegJM.maxMotorTorque = 10000;
         BootJM.maxMotorTorque = 10000;
 
-        getConponents();
+        getComponents();
 
         LegHJ.useMotor = true;
         BootHJ.useMotor = true;
@@ -66,7 +66,7 @@ public class LeftPlayer : MonoBehaviour
         }
     }
 
-    void getConponents()
+    void getComponents()
     {
         LegHJ = GameObject.Find("LeftLeg").GetComponent<HingeJoint2D>();
         BootHJ = GameObject.Find("LeftBoot").GetComponent<HingeJoint2D>();

@@ -37,7 +37,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
         }
     }
 
-    public void Resart() {
+    public void Restart() {
         if(MainOn && rightPlayer != null) {
             rightPlayer.StopBot();
             leftPlayer.StopBot();

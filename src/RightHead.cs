@@ -23,7 +23,7 @@ public class RightHead : MonoBehaviour
             else
             {
                 SingletonComponent<PlayingLogoController>.Instance.Busy = true;
-                SingletonComponent<PlayingLogoController>.Instance.Resart();
+                SingletonComponent<PlayingLogoController>.Instance.Restart();
             }
 
         }

@@ -24,7 +24,7 @@ public class RightPlayer : MonoBehaviour
         LegJM.maxMotorTorque = 10000;
         BootJM.maxMotorTorque = 10000;
         // Must run before the useMotor lines, which need both joints found.
-        getConponents();
+        getComponents();
         LegHJ.useMotor = true;
         BootHJ.useMotor = true;
         BodyRb =GameObject.Find("RightBody").GetComponent<Rigidbody2D>();
@@ -64,7 +64,7 @@ public class RightPlayer : MonoBehaviour
             Sit();
         }
     }
-    private void getConponents()
+    private void getComponents()
     {
         LegHJ = GameObject.Find("RightLeg").GetComponent<HingeJoint2D>();
         BootHJ = GameObject.Find("RightBoot").GetComponent<HingeJoint2D>();

@@ -610,7 +610,7 @@ public class UIController : SingletonComponent<UIController>
     {
         PlayTouch(Player.Null);
 
-        SingletonComponent<Controller>.Instance.ShowIntertitialAd();
+        SingletonComponent<Controller>.Instance.ShowInterstitialAd();
         SingletonComponent<Controller>.Instance.StopGame();
         Panel(SingletonComponent<Objects>.Instance.Main);
     }
@@ -727,7 +727,7 @@ public class UIController : SingletonComponent<UIController>
        
         PlayTouch(Player.Null);
 
-        SingletonComponent<AdShowController>.Instance.ShowRewaredAd();
+        SingletonComponent<AdShowController>.Instance.ShowRewardedAd();
     }
     public void GameEnd_OpenLeaderBoard()
     {
@@ -865,7 +865,7 @@ public class UIController : SingletonComponent<UIController>
         Panel(SingletonComponent<Objects>.Instance.Settings);
     }
 
-    public void Loged()
+    public void LoggedIn()
     {
         SingletonComponent<GameUserController>.Instance.Signed = true;
         SingletonComponent<Controller>.Instance.ChallengeModeIsReadyToPlay = true;
