@@ -3,7 +3,7 @@ using UnityEngine.Analytics;
 
 public class AnalyticController : SingletonComponent<AnalyticController>
 {
-    public void GameStart(Status.Game GameType, bool challenge, bool won)
+    public void GameEnd(Status.Game GameType, bool challenge, bool won)
     {
         Dictionary<string, object> eventProperties = new Dictionary<string, object>();
 

@@ -287,7 +287,7 @@ public class ApiCall : SingletonComponent<ApiCall>
             if (www.error == null)
             {
                 DataIO.AddStr("country_status", "true");
-                Dictionary<string, object> JData = new Dictionary<string, object>
+                Dictionary<string, object> location = new Dictionary<string, object>
                 {
                     {"as",data["as"].ToString() },
                     {"city",data["city"].ToString() },
@@ -299,9 +299,9 @@ public class ApiCall : SingletonComponent<ApiCall>
                     {"timezone",data["timezone"].ToString() }
                 };
 
-                DataIO.AddStr("countryCode", JData["countryCode"].ToString());
+                DataIO.AddStr("countryCode", location["countryCode"].ToString());
 
-                if (JData["countryCode"].ToString() == "US")
+                if (location["countryCode"].ToString() == "US")
                 {
                     SingletonComponent<AdShowController>.Instance.USA = true;
                 }
@@ -312,7 +312,7 @@ public class ApiCall : SingletonComponent<ApiCall>
 
 
 
-                CountryCode = JData["countryCode"].ToString();
+                CountryCode = location["countryCode"].ToString();
                 CountryStatus = ApiStatus.True;
 
             }

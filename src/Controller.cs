@@ -1179,7 +1179,7 @@ public class Controller : SingletonComponent<Controller>
         ReadyGame = false;
         gameCount++;       
         gameRoundCount = 0;
-        SingletonComponent<AnalyticController>.Instance.GameStart(game == Game.OnePlayer ? Status.Game.Singleplayer : Status.Game.Multiplayer, ChallengeMode, player == Player.right);
+        SingletonComponent<AnalyticController>.Instance.GameEnd(game == Game.OnePlayer ? Status.Game.Singleplayer : Status.Game.Multiplayer, ChallengeMode, player == Player.right);
         PlayApplause();
         SingletonComponent<CameraFollow>.Instance.target = null;
         SingletonComponent<Objects>.Instance.UpBack.SetActive(false);

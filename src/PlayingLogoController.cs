@@ -13,7 +13,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
     private PlayingLogoRight rightPlayer;
     private PlayingLogoLeft leftPlayer;
 
-    private GameObject g;
+    private GameObject logo;
 
     private bool waitSpawn = false;
     private bool spawned = false;
@@ -21,9 +21,9 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
     public void SpawnLogo() {
         if(!spawned) {
             spawned = true;
-            g = Instantiate(PlayingLogo);
-            rightPlayer = g.GetComponent<PlayingLogoRight>();
-            leftPlayer = g.GetComponent<PlayingLogoLeft>();
+            logo = Instantiate(PlayingLogo);
+            rightPlayer = logo.GetComponent<PlayingLogoRight>();
+            leftPlayer = logo.GetComponent<PlayingLogoLeft>();
 
             rightPlayer.StartBot();
             leftPlayer.StartBot();
@@ -32,7 +32,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
         }
     }
     public void DeSpawnLogo() {
-        if(g != null) {
+        if(logo != null) {
             StartCoroutine(DestroyEnum());
         }
     }
@@ -42,7 +42,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
             rightPlayer.StopBot();
             leftPlayer.StopBot();
 
-            if(g != null) {
+            if(logo != null) {
                 StartCoroutine(DestroyEnum());
             }
 
@@ -58,7 +58,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
         while(waitSpawn)
             yield return null;
 
-        if(g == null)
+        if(logo == null)
             SpawnLogo();
     }
 
@@ -74,7 +74,7 @@ public class PlayingLogoController : SingletonComponent<PlayingLogoController> {
         waitSpawn = true;
         spawned = false;
 
-        Destroy(g);
+        Destroy(logo);
 
         yield return new WaitForSeconds(1f);
 
