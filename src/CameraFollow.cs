@@ -20,7 +20,7 @@ public class CameraFollow : SingletonComponent<CameraFollow>
     Camera camera;
     int cameraTweenId1;
     int cameraTweenId2;
-    DG.Tweening.Tweener twen;
+    Tweener tween;
 
 
 
@@ -63,7 +63,7 @@ public class CameraFollow : SingletonComponent<CameraFollow>
 
     public void ZoomInOut()
     {
-            twen = transform.GetComponent<Camera>().DOFieldOfView(60, 1).SetEase(Ease.InSine).OnComplete(onComp);
+            tween = transform.GetComponent<Camera>().DOFieldOfView(60, 1).SetEase(Ease.InSine).OnComplete(onComp);
     }
 
     public void onComp()
@@ -73,9 +73,9 @@ public class CameraFollow : SingletonComponent<CameraFollow>
 
     public void StopZoomTween()
     {
-        if(twen != null)
+        if(tween != null)
         {
-            twen.Kill();
+            tween.Kill();
         }
         Camera.main.fieldOfView = 95;
     }
@@ -95,7 +95,7 @@ public class CameraFollow : SingletonComponent<CameraFollow>
     IEnumerator camOutEnum()
     {
         yield return new WaitForSeconds(0.3f);
-        twen = transform.GetComponent<Camera>().DOFieldOfView(95, 1).SetEase(Ease.InSine);
+        tween = transform.GetComponent<Camera>().DOFieldOfView(95, 1).SetEase(Ease.InSine);
     }
 
 }
